@@ -106,10 +106,10 @@ namespace Steamworks
 
 					// The three static methods become the native-callable entries. The vtable
 					// keeps them reachable for as long as it exists.
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
 					// The callback object and its pinned handle are produced together from the
 					// vtable and id. Every native call in this class uses the handle's address.
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -265,8 +265,8 @@ namespace Steamworks
 						throw new Exception("trying to build callback while callbacks are registered");
 					}
 
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -387,8 +387,8 @@ namespace Steamworks
 						throw new Exception("trying to build callback while callbacks are registered");
 					}
 
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -510,8 +510,8 @@ namespace Steamworks
 						throw new Exception("trying to build callback while callbacks are registered");
 					}
 
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -632,8 +632,8 @@ namespace Steamworks
 						throw new Exception("trying to build callback while callbacks are registered");
 					}
 
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -754,8 +754,8 @@ namespace Steamworks
 						throw new Exception("trying to build callback while callbacks are registered");
 					}
 
-					_vtablePtr = AOT.SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
-					AOT.SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackId, out _callbackBase, out _callbackBasePtr);
 				}
 			}
 
@@ -859,6 +859,73 @@ namespace Steamworks
 				// A duplicate handle throws here, after native registration.
 				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
 			}
+
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+			{
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+				{
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+
+			private static void BuildCallbackData()
+			{
+				if (_vtablePtr == IntPtr.Zero)
+				{
+					if (CallbackCount > 0)
+					{
+						throw new Exception("trying to build callback while callbacks are registered");
+					}
+
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1023, out _callbackBase, out _callbackBasePtr);
+				}
+			}
+
+			#region MonoPInvokeCallback
+			[AOT.MonoPInvokeCallback]
+			private static void OnRunCallback(IntPtr pvParam)
+			{
+				try
+				{
+					var o = Marshal.PtrToStructure<Steamworks.FileDetailsResult_t>(pvParam);
+					_callbackAction(o);
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback]
+			private static void OnRunCallResult(IntPtr pvParam, bool bFailed, ulong hSteamAPICall)
+			{
+				try
+				{
+					System.Action<Steamworks.FileDetailsResult_t, bool> callResultAction;
+					if (_callResultActions.TryGetValue(hSteamAPICall, out callResultAction))
+					{
+						var o = Marshal.PtrToStructure<Steamworks.FileDetailsResult_t>(pvParam);
+						callResultAction(o, bFailed);
+						// Removal happens only after the handler returns without throwing.
+						_callResultActions.Remove(hSteamAPICall);
+					}
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback]
+			private static System.Int32 OnGetCallbackSizeBytes()
+			{
+				return _size;
+			}
+			#endregion
+
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.FileDetailsResult_t));
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FileDetailsResult_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FileDetailsResult_t, bool>>();
 
 			/// <summary>
 			/// The multicast delegate is the only record of attached handlers. Its invocation list

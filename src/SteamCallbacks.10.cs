@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using AOT;
 using System.Collections.Generic;
 
 
@@ -64,12 +65,115 @@ public static partial class SteamCallbacks
 			return _size;
 		}
 
+		/// <summary>
+		/// Same scheme as ScreenshotReady_t, with callback ID 1332.
+		/// </summary>
+		public static void RegisterCallback(Action<Steamworks.RemoteStorageFileReadAsyncComplete_t> action)
+		{
+			BuildCallbackData();
+
+			// When we go from 0 to 1 callbacks we need to tell Steam to start calling callbacks on the server.
+			if (CallbackCount == 0)
+			{
+				NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), _callbackID);
+			}
+
+			_callbackAction += action;
+		}
+
+
+		public static void UnregisterCallback(Action<Steamworks.RemoteStorageFileReadAsyncComplete_t> action)
+		{
+			if (CallbackCount == 0)
+			{
+				throw new Exception("callback is already unregistered");
+			}
+
+			_callbackAction -= action;
+
+			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
+			if (CallbackCount == 0)
+			{
+				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				{
+					throw new Exception("callback is not registered");
+				}
+
+				NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+			}
+		}
+
+		public static void RegisterCallResult(Action<Steamworks.RemoteStorageFileReadAsyncComplete_t, bool> action, SteamAPICall_t hApiCall)
+		{
+			BuildCallbackData();
+
+			NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+			_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+		}
+
+
+		public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+		{
+			if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+			{
+				NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+			}
+		}
+
+
+		/// <summary>
+		/// Idempotent. The pinned block is built once per class and reused by every later
+		/// registration.
+		/// </summary>
+		private static void BuildCallbackData()
+		{
+			// CCallbackBase was already filled.
+			if (_vtablePtr != IntPtr.Zero)
+			{
+				return;
+			}
+
+			// Trying to build callbacks while we have callback registered?
+			if (CallbackCount > 0)
+			{
+				throw new Exception("trying to build callback while callbacks are registered");
+			}
+
+			// Build the vtable for this class
+			_vtablePtr = SteamCallbackBase.BuildVTable(
+				OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+
+			// Fill CCallbackBase data - we keep CCallbackBase so we can check IsRegistered.
+			SteamCallbackBase.BuildCCallbackBase(_vtablePtr, _callbackID, out _callbackBase, out _callbackBasePtr);
+		}
+
+		private static int CallbackCount
+		{
+			get { return _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0; }
+		}
+
 		private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageFileReadAsyncComplete_t));
 
 		/// <summary>
 		/// Keyed by the raw call handle, so each in-flight request has at most one result handler.
 		/// </summary>
 		private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageFileReadAsyncComplete_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageFileReadAsyncComplete_t, bool>>();
+
+		/// <summary>
+		/// The native callback ID for this payload type. It must match the struct being decoded.
+		/// </summary>
+		private const int _callbackID = 1332;
+
+		private static Action<Steamworks.RemoteStorageFileReadAsyncComplete_t> _callbackAction;
+
+		// We need to keep a reference for the vtable between recalls
+		private static IntPtr _vtablePtr;
+
+		// We need to keep CCallbackBase between recalls to check it's flags
+		private static CCallbackBase _callbackBase;
+
+		// We need to keep a reference to the GCHandle until we unregister
+		private static GCHandle _callbackBasePtr;
 	}
 
 	/// <summary>

@@ -718,6 +718,8 @@ namespace Steamworks
             private static IntPtr _vtablePtr;
             private static CCallbackBase _callbackBase;
             private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+            private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.StopPlaytimeTrackingResult_t));
+            private static readonly System.Collections.Generic.Dictionary<ulong, Action<Steamworks.StopPlaytimeTrackingResult_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, Action<Steamworks.StopPlaytimeTrackingResult_t, bool>>();
             private static int CallbackCount { get { return _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0; } }
             /// <summary>
             /// Registers natively with id 3411 only for the first subscriber. Later subscribers
@@ -758,6 +760,66 @@ namespace Steamworks
                 // Add throws if this handle is already pending, after the native registration
                 // above has already been made.
                 _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+                {
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                }
+            }
+            private static void BuildCallbackData()
+            {
+                // The build runs at most once per type.
+                if (_vtablePtr == IntPtr.Zero)
+                {
+                    if (CallbackCount > 0)
+                    {
+                        throw new Exception("trying to build callback while callbacks are registered");
+                    }
+                    _vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+                    // The id must equal the one used in RegisterCallback (3411).
+                    SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 3411, out _callbackBase, out _callbackBasePtr);
+                }
+            }
+            [AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCBDel))]
+            private static void OnRunCallback(IntPtr pvParam)
+            {
+                // The catch keeps exceptions out of native code.
+                try
+                {
+                    var callbackResult = (Steamworks.StopPlaytimeTrackingResult_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.StopPlaytimeTrackingResult_t));
+                    _callbackAction(callbackResult);
+                }
+                catch (Exception e)
+                {
+                    Steamworks.CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+            [AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCRDel))]
+            private static void OnRunCallResult(IntPtr pvParam, bool bFailed, ulong hSteamAPICall)
+            {
+                try
+                {
+                    Action<Steamworks.StopPlaytimeTrackingResult_t, bool> callbackAction;
+                    // Results for unknown handles are dropped.
+                    if (_callResultActions.TryGetValue(hSteamAPICall, out callbackAction))
+                    {
+                        Steamworks.StopPlaytimeTrackingResult_t callbackResult = (Steamworks.StopPlaytimeTrackingResult_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.StopPlaytimeTrackingResult_t));
+                        callbackAction(callbackResult, bFailed);
+                        // Removed after the handler has run.
+                        _callResultActions.Remove(hSteamAPICall);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Steamworks.CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+            [AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.GetCallbackSizeBytesDel))]
+            private static int OnGetCallbackSizeBytes()
+            {
+                return _size;
             }
         }
     }

@@ -10,6 +10,119 @@ namespace Steamworks {
 			/// Pending call results keyed by the raw call handle.
 			/// </summary>
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.LicensesUpdated_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.LicensesUpdated_t, bool>>();
+
+			/// <summary>
+			/// Multicast delegate holding every registered action; null means none are registered.
+			/// </summary>
+			private static System.Action<Steamworks.LicensesUpdated_t> _callbackAction;
+			private static System.IntPtr _vtablePtr;
+			private static CCallbackBase _callbackBase;
+			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+			private const int k_iCallback = 125;
+
+			private static int CallbackCount {
+				get {
+					return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length;
+				}
+			}
+
+			/// <summary>
+			/// Registers the callback.
+			/// </summary>
+			/// <param name="action">Action.</param>
+			public static void RegisterCallback(System.Action<Steamworks.LicensesUpdated_t> action) {
+				BuildCallbackData();
+				// Native registration happens only on the change from zero to one action.
+				if (CallbackCount == 0) {
+					NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), k_iCallback);
+				}
+				_callbackAction += action;
+			}
+
+			/// <summary>
+			/// Unregisters the callback. Note that this does not remove the vtable, 
+			/// so it would still discover this callback afterwards. It is recommended that you avoid
+			/// registering and unregistering your callbacks often.
+			/// </summary>
+			/// <param name="action">Action.</param>
+			public static void UnregisterCallback(System.Action<Steamworks.LicensesUpdated_t> action) {
+				if (CallbackCount == 0) {
+					throw new System.Exception("callback is already unregistered");
+				}
+				_callbackAction -= action;
+				// The native side is unregistered only when the last action has been removed.
+				if (CallbackCount == 0) {
+					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+						throw new System.Exception("callback is not registered");
+					}
+					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+				}
+			}
+
+			/// <summary>
+			/// Registers the call result.
+			/// </summary>
+			/// <param name="action">Action.</param>
+			/// <param name="hApiCall">H API call.</param>
+			public static void RegisterCallResult(System.Action<Steamworks.LicensesUpdated_t, bool> action, SteamAPICall_t hApiCall) {
+				BuildCallbackData();
+				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				// Dictionary.Add throws on a duplicate handle, after the native registration has
+				// already been made.
+				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+			}
+
+			/// <summary>
+			/// Unregisters the call result.
+			/// </summary>
+			/// <param name="hApiCall">H API call.</param>
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall) {
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall)) {
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+
+			private static void BuildCallbackData() {
+				// The vtable and pinned base are built once and kept for every later registration.
+				if (_vtablePtr == System.IntPtr.Zero) {
+					if (CallbackCount > 0) {
+						throw new System.Exception("trying to build callback while callbacks are registered");
+					}
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, k_iCallback, out _callbackBase, out _callbackBasePtr);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCBDel))]
+			private static void OnRunCallback(System.IntPtr pvParam) {
+				try {
+					var data = (Steamworks.LicensesUpdated_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.LicensesUpdated_t));
+					_callbackAction.Invoke(data);
+				} catch (System.Exception e) {
+					Steamworks.CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCRDel))]
+			private static void OnRunCallResult(System.IntPtr pvParam, bool bFailed, ulong hSteamAPICall) {
+				try {
+					System.Action<Steamworks.LicensesUpdated_t, bool> action;
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action)) {
+						var data = (Steamworks.LicensesUpdated_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.LicensesUpdated_t));
+						action.Invoke(data, bFailed);
+						// Removed only after the action returns; a throwing action leaves the
+						// entry in place.
+						_callResultActions.Remove(hSteamAPICall);
+					}
+				} catch (System.Exception e) {
+					Steamworks.CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.GetCallbackSizeBytesDel))]
+			private static int OnGetCallbackSizeBytes() {
+				return _size;
+			}
 		}
 		// callback ValidateAuthTicketResponse_t = 143
 		public static class ValidateAuthTicketResponse_t {
@@ -790,6 +903,10 @@ namespace Steamworks {
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+			
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.UserStatsReceived_t));
+
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.UserStatsReceived_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.UserStatsReceived_t, bool>>();
 			/// <summary>
 			/// Event identifier passed to the native registration.
 			/// </summary>
@@ -835,6 +952,71 @@ namespace Steamworks {
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
 				}
+			}
+
+			/// <summary>
+			/// Registers the call result.
+			/// </summary>
+			/// <param name="action">Action.</param>
+			/// <param name="hApiCall">H API call.</param>
+			public static void RegisterCallResult(System.Action<Steamworks.UserStatsReceived_t, bool> action, SteamAPICall_t hApiCall) {
+				BuildCallbackData();
+				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				// Dictionary.Add throws on a duplicate handle, after the native registration has
+				// already been made.
+				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+			}
+
+			/// <summary>
+			/// Unregisters the call result.
+			/// </summary>
+			/// <param name="hApiCall">H API call.</param>
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall) {
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall)) {
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+
+			private static void BuildCallbackData() {
+				// The vtable and pinned base are built once and kept for every later registration.
+				if (_vtablePtr == System.IntPtr.Zero) {
+					if (CallbackCount > 0) {
+						throw new System.Exception("trying to build callback while callbacks are registered");
+					}
+					_vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, k_iCallback, out _callbackBase, out _callbackBasePtr);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCBDel))]
+			private static void OnRunCallback(System.IntPtr pvParam) {
+				try {
+					var data = (Steamworks.UserStatsReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.UserStatsReceived_t));
+					_callbackAction.Invoke(data);
+				} catch (System.Exception e) {
+					Steamworks.CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.RunCRDel))]
+			private static void OnRunCallResult(System.IntPtr pvParam, bool bFailed, ulong hSteamAPICall) {
+				try {
+					System.Action<Steamworks.UserStatsReceived_t, bool> action;
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action)) {
+						var data = (Steamworks.UserStatsReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.UserStatsReceived_t));
+						action.Invoke(data, bFailed);
+						// Removed only after the action returns; a throwing action leaves the
+						// entry in place.
+						_callResultActions.Remove(hSteamAPICall);
+					}
+				} catch (System.Exception e) {
+					Steamworks.CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.GetCallbackSizeBytesDel))]
+			private static int OnGetCallbackSizeBytes() {
+				return _size;
 			}
 		}
 	}

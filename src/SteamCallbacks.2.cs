@@ -1,3 +1,5 @@
+using AOT;
+
 namespace Steamworks
 {
 	public static partial class SteamCallbacks

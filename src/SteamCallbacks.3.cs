@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using AOT;
 
 namespace Steamworks
 {
@@ -799,13 +800,16 @@ namespace Steamworks
         public static partial class GSGameplayStats_t
         {
             /// <summary>
-            /// The remaining members of this partial class, including BuildCallbackData, live in
-            /// another part. Its native id, 207, must match there.
+            /// Its native id, 207, must match in RegisterCallback and BuildCallbackData.
             /// </summary>
             private static Action<Steamworks.GSGameplayStats_t> _callbackAction;
             private static IntPtr _vtablePtr;
             private static CCallbackBase _callbackBase;
             private static GCHandle _callbackBasePtr;
+
+            private static readonly Dictionary<UInt64,Action<Steamworks.GSGameplayStats_t, bool>> _callResultActions = new Dictionary<UInt64,Action<Steamworks.GSGameplayStats_t, bool>>();
+
+            private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.GSGameplayStats_t));
             private static int CallbackCount => _callbackAction is null ? 0 : _callbackAction.GetInvocationList().Length;
             public static void RegisterCallback(Action<Steamworks.GSGameplayStats_t> action)
             {
@@ -817,6 +821,92 @@ namespace Steamworks
                 }
                 // Added after the native registration, as in the other types.
                 _callbackAction += action;
+            }
+
+            public static void UnregisterCallback(Action<Steamworks.GSGameplayStats_t> action)
+            {
+                if (CallbackCount == 0)
+                {
+                    throw new Exception("callback is already unregistered");
+                }
+                _callbackAction -= action;
+                if (CallbackCount == 0)
+                {
+                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    {
+                        throw new Exception("callback is not registered");
+                    }
+                    NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+                }
+            }
+
+            public static void RegisterCallResult(Action<Steamworks.GSGameplayStats_t, bool> action, SteamAPICall_t hApiCall)
+            {
+                BuildCallbackData();
+                NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+                {
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                }
+            }
+
+            private static void BuildCallbackData()
+            {
+                if (_vtablePtr == IntPtr.Zero)
+                {
+                    if(CallbackCount > 0)
+                    {
+                        throw new Exception("trying to build callback while callbacks are registered");
+                    }
+                    _vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+                    // The id must match RegisterCallback (207).
+                    SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 207, out _callbackBase, out _callbackBasePtr);
+                }
+            }
+
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallback(IntPtr pvParam)
+            {
+                try
+                {
+                    var val = (Steamworks.GSGameplayStats_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.GSGameplayStats_t));
+                    _callbackAction.Invoke(val);
+                }
+                catch (Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallResult(IntPtr pvParam, bool bFailed, UInt64 hSteamAPICall)
+            {
+                try
+                {
+                    Action<Steamworks.GSGameplayStats_t, bool> call;
+                    if (_callResultActions.TryGetValue(hSteamAPICall, out call))
+                    {
+                        var val = (Steamworks.GSGameplayStats_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.GSGameplayStats_t));
+                        call(val, bFailed);
+                        _callResultActions.Remove(hSteamAPICall);
+                    }
+                }
+                catch (Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static int OnGetCallbackSizeBytes()
+            {
+                return _size;
             }
 
         }

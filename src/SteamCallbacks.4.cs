@@ -1,3 +1,5 @@
+using AOT;
+
 namespace Steamworks
 {
     public static partial class SteamCallbacks
@@ -10,8 +12,7 @@ namespace Steamworks
                 try
                 {
                     System.Action<Steamworks.GSStatsStored_t, bool> action;
-                    // Results for handles with no entry are ignored. This class reads the
-                    // dictionary here but never adds to it.
+                    // Results for handles with no entry are ignored.
                     if (_callResultActions.TryGetValue(hSteamAPICall, out action))
                     {
                         Steamworks.GSStatsStored_t itm = (Steamworks.GSStatsStored_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.GSStatsStored_t));
@@ -32,6 +33,73 @@ namespace Steamworks
             [MonoPInvokeCallback]
             private static int OnGetCallbackSizeBytes() { return _size; }
 
+            private static int CallbackCount { get { return (_callbackAction) != null ? _callbackAction.GetInvocationList().Length : 0; } }
+
+            public static void RegisterCallback(System.Action<Steamworks.GSStatsStored_t> action)
+            {
+                BuildCallbackData();
+                if (CallbackCount == 0)
+                {
+                    // Only the first handler triggers native registration, and the id must match
+                    // the one in BuildCallbackData.
+                    NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 1801);
+                }
+                _callbackAction += action;
+            }
+
+            public static void UnregisterCallback(System.Action<Steamworks.GSStatsStored_t> action)
+            {
+                if (CallbackCount == 0) { throw new System.Exception("callback is already unregistered"); }
+                _callbackAction -= action;
+                if (CallbackCount == 0)
+                {
+                    // Throws unless bit 0x01 is set, after the handler has already been removed.
+                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+                }
+            }
+
+            public static void RegisterCallResult(System.Action<Steamworks.GSStatsStored_t, bool> action, SteamAPICall_t hApiCall)
+            {
+                BuildCallbackData();
+                NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                // A duplicate call handle throws after the native side has been told.
+                _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+                {
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                }
+            }
+
+            private static void BuildCallbackData()
+            {
+                if (_vtablePtr == System.IntPtr.Zero)
+                {
+                    if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
+                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    // The id must equal the id used in RegisterCallback for this class.
+                    SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1801, out _callbackBase, out _callbackBasePtr);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallback(System.IntPtr pvParam)
+            {
+                try
+                {
+                    Steamworks.GSStatsStored_t itm = (Steamworks.GSStatsStored_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.GSStatsStored_t));
+                    _callbackAction(itm);
+                }
+                catch (System.Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
             /// <summary>
             /// This is computed once from the marshalling layout. Changing the struct layout
             /// changes this value.
@@ -39,6 +107,14 @@ namespace Steamworks
             private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.GSStatsStored_t));
 
             private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.GSStatsStored_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.GSStatsStored_t, bool>>();
+
+            private static System.Action<Steamworks.GSStatsStored_t> _callbackAction;
+            private static System.IntPtr _vtablePtr;
+            private static CCallbackBase _callbackBase;
+            /// <summary>
+            /// Pinned so the native address stays valid while the native side holds it.
+            /// </summary>
+            private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
         }
 
         public static class GSStatsUnloaded_t
@@ -794,6 +870,82 @@ namespace Steamworks
                 _callbackAction += action;
             }
 
+            public static void UnregisterCallback(System.Action<Steamworks.HTML_FinishedRequest_t> action)
+            {
+                if (CallbackCount == 0) { throw new System.Exception("callback is already unregistered"); }
+                _callbackAction -= action;
+                if (CallbackCount == 0)
+                {
+                    // Throws unless bit 0x01 is set, after the handler has already been removed.
+                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+                }
+            }
+
+            public static void RegisterCallResult(System.Action<Steamworks.HTML_FinishedRequest_t, bool> action, SteamAPICall_t hApiCall)
+            {
+                BuildCallbackData();
+                NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                // A duplicate call handle throws after the native side has been told.
+                _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+                {
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                }
+            }
+
+            private static void BuildCallbackData()
+            {
+                if (_vtablePtr == System.IntPtr.Zero)
+                {
+                    if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
+                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    // The id must equal the id used in RegisterCallback for this class.
+                    SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4506, out _callbackBase, out _callbackBasePtr);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallback(System.IntPtr pvParam)
+            {
+                try
+                {
+                    Steamworks.HTML_FinishedRequest_t itm = (Steamworks.HTML_FinishedRequest_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_FinishedRequest_t));
+                    _callbackAction(itm);
+                }
+                catch (System.Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallResult(System.IntPtr pvParam, bool bFailed, ulong hSteamAPICall)
+            {
+                try
+                {
+                    System.Action<Steamworks.HTML_FinishedRequest_t, bool> action;
+                    if (_callResultActions.TryGetValue(hSteamAPICall, out action))
+                    {
+                        Steamworks.HTML_FinishedRequest_t itm = (Steamworks.HTML_FinishedRequest_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_FinishedRequest_t));
+                        action(itm, bFailed);
+                        // The entry is removed only after the action returns without throwing.
+                        _callResultActions.Remove(hSteamAPICall);
+                    }
+                }
+                catch (System.Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static int OnGetCallbackSizeBytes() { return _size; }
+
             private static System.Action<Steamworks.HTML_FinishedRequest_t> _callbackAction;
             private static System.IntPtr _vtablePtr;
             private static CCallbackBase _callbackBase;
@@ -801,6 +953,10 @@ namespace Steamworks
             /// Pinned so the native address stays valid while the native side holds it.
             /// </summary>
             private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+
+            private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTML_FinishedRequest_t));
+
+            private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_FinishedRequest_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_FinishedRequest_t, bool>>();
 
             private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
             private static CCallbackBaseVTable.RunCRDel _runCallResultDel;

@@ -12,6 +12,10 @@ namespace Steamworks {
 			/// its result is delivered or when UnregisterCallResult is called.
 			/// </summary>
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_VerticalScroll_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_VerticalScroll_t, bool>>();
+			private static System.Action<Steamworks.HTML_VerticalScroll_t> _callbackAction;
+			private static System.IntPtr _vtablePtr;
+			private static Steamworks.CCallbackBase _callbackBase;
+			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			/// <summary>
 			/// The attribute lets this static method be handed to native code as a function pointer
 			/// under AOT compilation. It must stay static, and its signature must match RunCBDel.
@@ -52,6 +56,53 @@ namespace Steamworks {
 			[AOT.MonoPInvokeCallback(typeof(CCallbackBaseVTable.GetCallbackSizeBytesDel))]
 			private static int OnGetCallbackSizeBytes() {
 				return _size;
+			}
+			private static int CallbackCount {
+				get {
+					return _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
+				}
+			}
+			public static void RegisterCallback(System.Action<Steamworks.HTML_VerticalScroll_t> action) {
+				BuildCallbackData();
+				// Native registration happens only when going from zero handlers to one.
+				if (CallbackCount == 0) {
+					NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 4512);
+				}
+				_callbackAction += action;
+			}
+			public static void UnregisterCallback(System.Action<Steamworks.HTML_VerticalScroll_t> action) {
+				if (CallbackCount == 0) {
+					throw new System.Exception("callback is already unregistered");
+				}
+				_callbackAction -= action;
+				// Native unregistration happens only when going from one handler to zero, and only
+				// if the registered flag bit is set.
+				if (CallbackCount == 0) {
+					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+						throw new System.Exception("callback is not registered");
+					}
+					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+				}
+			}
+			public static void RegisterCallResult(System.Action<Steamworks.HTML_VerticalScroll_t, bool> action, SteamAPICall_t hApiCall) {
+				BuildCallbackData();
+				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+			}
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall) {
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall)) {
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+			private static void BuildCallbackData() {
+				if (_vtablePtr == System.IntPtr.Zero) {
+					if (CallbackCount > 0) {
+						throw new System.Exception("trying to build callback while callbacks are registered");
+					}
+					_vtablePtr = SteamCallbackBase.BuildVTable(new CCallbackBaseVTable.RunCBDel(OnRunCallback), new CCallbackBaseVTable.RunCRDel(OnRunCallResult), new CCallbackBaseVTable.GetCallbackSizeBytesDel(OnGetCallbackSizeBytes));
+					// Must use the same id as RegisterCallback.
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4512, out _callbackBase, out _callbackBasePtr);
+				}
 			}
 		}
 		/// <summary>

@@ -1,3 +1,5 @@
+using AOT;
+
 namespace Steamworks
 {
 	public static partial class SteamCallbacks
@@ -8,12 +10,12 @@ namespace Steamworks
 			/// This is computed once from the marshalled layout of the event struct, so it matches
 			/// what PtrToStructure reads.
 			/// </summary>
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTML_StatusText_t));
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTML_StatusText_t));
 			/// <summary>
 			/// This holds pending one-off results. An entry lives from RegisterCallResult until it
 			/// completes or is unregistered.
 			/// </summary>
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTML_StatusText_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_StatusText_t, bool>> _callResultActions = new();
 
 			/// <summary>
 			/// The count comes from the delegate's invocation list. A handler added twice counts
@@ -21,7 +23,7 @@ namespace Steamworks
 			/// </summary>
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTML_StatusText_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTML_StatusText_t> action)
 			{
 				// The native record and vtable must exist before the first native registration,
 				// because registration passes the pinned record's address.
@@ -37,7 +39,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTML_StatusText_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTML_StatusText_t> action)
 			{
 				// Calling this with no subscribers throws instead of being ignored, so every
 				// unsubscribe must match an earlier subscribe.
@@ -68,7 +70,7 @@ namespace Steamworks
 			/// One-off results are keyed by call handle. Each handle maps to exactly one action,
 			/// and a second registration for the same handle makes Dictionary.Add throw.
 			/// </summary>
-			public static void RegisterCallResult(System.Action<HTML_StatusText_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTML_StatusText_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				// The native registration happens before the handle is stored. If Add throws on a
@@ -122,7 +124,7 @@ namespace Steamworks
 				// throwing handler, goes to the shared handler instead.
 				try
 				{
-					var obj = (HTML_StatusText_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_StatusText_t));
+					var obj = (Steamworks.HTML_StatusText_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_StatusText_t));
 					// Once one handler throws, the rest of the chain is skipped for that event,
 					// and the shared handler sees that first exception.
 					_callbackAction.Invoke(obj);
@@ -146,7 +148,7 @@ namespace Steamworks
 					// unregistered, are dropped without copying the struct.
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTML_StatusText_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_StatusText_t));
+						var obj = (Steamworks.HTML_StatusText_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_StatusText_t));
 						value(obj, bFailed);
 						// The entry is removed only after the handler returns normally. If the
 						// handler throws, the handle stays in the dictionary.
@@ -175,19 +177,19 @@ namespace Steamworks
 		/// </summary>
 		public static class HTML_ShowToolTip_t
 		{
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTML_ShowToolTip_t));
-			private static System.Action<HTML_ShowToolTip_t> _callbackAction;
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTML_ShowToolTip_t));
+			private static System.Action<Steamworks.HTML_ShowToolTip_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			private static CCallbackBaseVTable.RunCBDel _runCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _runCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDelegate;
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTML_ShowToolTip_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_ShowToolTip_t, bool>> _callResultActions = new();
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTML_ShowToolTip_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTML_ShowToolTip_t> action)
 			{
 				BuildCallbackData();
 				if (CallbackCount == 0)
@@ -199,7 +201,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTML_ShowToolTip_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTML_ShowToolTip_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -217,7 +219,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTML_ShowToolTip_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTML_ShowToolTip_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
@@ -250,7 +252,7 @@ namespace Steamworks
 			{
 				try
 				{
-					var obj = (HTML_ShowToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_ShowToolTip_t));
+					var obj = (Steamworks.HTML_ShowToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_ShowToolTip_t));
 					_callbackAction.Invoke(obj);
 				}
 				catch (System.Exception e)
@@ -266,7 +268,7 @@ namespace Steamworks
 				{
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTML_ShowToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_ShowToolTip_t));
+						var obj = (Steamworks.HTML_ShowToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_ShowToolTip_t));
 						value(obj, bFailed);
 						_callResultActions.Remove(hSteamAPICall);
 					}
@@ -288,19 +290,19 @@ namespace Steamworks
 		/// </summary>
 		public static class HTML_UpdateToolTip_t
 		{
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTML_UpdateToolTip_t));
-			private static System.Action<HTML_UpdateToolTip_t> _callbackAction;
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTML_UpdateToolTip_t));
+			private static System.Action<Steamworks.HTML_UpdateToolTip_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			private static CCallbackBaseVTable.RunCBDel _runCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _runCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDelegate;
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTML_UpdateToolTip_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_UpdateToolTip_t, bool>> _callResultActions = new();
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTML_UpdateToolTip_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTML_UpdateToolTip_t> action)
 			{
 				BuildCallbackData();
 				if (CallbackCount == 0)
@@ -311,7 +313,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTML_UpdateToolTip_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTML_UpdateToolTip_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -329,7 +331,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTML_UpdateToolTip_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTML_UpdateToolTip_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
@@ -362,7 +364,7 @@ namespace Steamworks
 			{
 				try
 				{
-					var obj = (HTML_UpdateToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_UpdateToolTip_t));
+					var obj = (Steamworks.HTML_UpdateToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_UpdateToolTip_t));
 					_callbackAction.Invoke(obj);
 				}
 				catch (System.Exception e)
@@ -378,7 +380,7 @@ namespace Steamworks
 				{
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTML_UpdateToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_UpdateToolTip_t));
+						var obj = (Steamworks.HTML_UpdateToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_UpdateToolTip_t));
 						value(obj, bFailed);
 						_callResultActions.Remove(hSteamAPICall);
 					}
@@ -401,19 +403,19 @@ namespace Steamworks
 		/// </summary>
 		public static class HTML_HideToolTip_t
 		{
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTML_HideToolTip_t));
-			private static System.Action<HTML_HideToolTip_t> _callbackAction;
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTML_HideToolTip_t));
+			private static System.Action<Steamworks.HTML_HideToolTip_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			private static CCallbackBaseVTable.RunCBDel _runCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _runCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDelegate;
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTML_HideToolTip_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTML_HideToolTip_t, bool>> _callResultActions = new();
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTML_HideToolTip_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTML_HideToolTip_t> action)
 			{
 				BuildCallbackData();
 				if (CallbackCount == 0)
@@ -424,7 +426,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTML_HideToolTip_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTML_HideToolTip_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -442,7 +444,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTML_HideToolTip_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTML_HideToolTip_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
@@ -475,7 +477,7 @@ namespace Steamworks
 			{
 				try
 				{
-					var obj = (HTML_HideToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_HideToolTip_t));
+					var obj = (Steamworks.HTML_HideToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_HideToolTip_t));
 					_callbackAction.Invoke(obj);
 				}
 				catch (System.Exception e)
@@ -491,7 +493,7 @@ namespace Steamworks
 				{
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTML_HideToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTML_HideToolTip_t));
+						var obj = (Steamworks.HTML_HideToolTip_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTML_HideToolTip_t));
 						value(obj, bFailed);
 						_callResultActions.Remove(hSteamAPICall);
 					}
@@ -514,19 +516,19 @@ namespace Steamworks
 		/// </summary>
 		public static class HTTPRequestCompleted_t
 		{
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTTPRequestCompleted_t));
-			private static System.Action<HTTPRequestCompleted_t> _callbackAction;
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTTPRequestCompleted_t));
+			private static System.Action<Steamworks.HTTPRequestCompleted_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			private static CCallbackBaseVTable.RunCBDel _runCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _runCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDelegate;
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTTPRequestCompleted_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTTPRequestCompleted_t, bool>> _callResultActions = new();
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTTPRequestCompleted_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTTPRequestCompleted_t> action)
 			{
 				BuildCallbackData();
 				if (CallbackCount == 0)
@@ -537,7 +539,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTTPRequestCompleted_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTTPRequestCompleted_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -555,7 +557,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTTPRequestCompleted_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTTPRequestCompleted_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
@@ -589,7 +591,7 @@ namespace Steamworks
 			{
 				try
 				{
-					var obj = (HTTPRequestCompleted_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTTPRequestCompleted_t));
+					var obj = (Steamworks.HTTPRequestCompleted_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTTPRequestCompleted_t));
 					_callbackAction.Invoke(obj);
 				}
 				catch (System.Exception e)
@@ -605,7 +607,7 @@ namespace Steamworks
 				{
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTTPRequestCompleted_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTTPRequestCompleted_t));
+						var obj = (Steamworks.HTTPRequestCompleted_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTTPRequestCompleted_t));
 						value(obj, bFailed);
 						_callResultActions.Remove(hSteamAPICall);
 					}
@@ -627,19 +629,19 @@ namespace Steamworks
 		/// </summary>
 		public static class HTTPRequestHeadersReceived_t
 		{
-			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(HTTPRequestHeadersReceived_t));
-			private static System.Action<HTTPRequestHeadersReceived_t> _callbackAction;
+			private static readonly int _size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Steamworks.HTTPRequestHeadersReceived_t));
+			private static System.Action<Steamworks.HTTPRequestHeadersReceived_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 			private static CCallbackBaseVTable.RunCBDel _runCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _runCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDelegate;
-			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<HTTPRequestHeadersReceived_t, bool>> _callResultActions = new();
+			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.HTTPRequestHeadersReceived_t, bool>> _callResultActions = new();
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTTPRequestHeadersReceived_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTTPRequestHeadersReceived_t> action)
 			{
 				BuildCallbackData();
 				if (CallbackCount == 0)
@@ -650,7 +652,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTTPRequestHeadersReceived_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTTPRequestHeadersReceived_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -668,7 +670,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTTPRequestHeadersReceived_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTTPRequestHeadersReceived_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
@@ -701,7 +703,7 @@ namespace Steamworks
 			{
 				try
 				{
-					var obj = (HTTPRequestHeadersReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTTPRequestHeadersReceived_t));
+					var obj = (Steamworks.HTTPRequestHeadersReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTTPRequestHeadersReceived_t));
 					_callbackAction.Invoke(obj);
 				}
 				catch (System.Exception e)
@@ -717,7 +719,7 @@ namespace Steamworks
 				{
 					if (_callResultActions.TryGetValue(hSteamAPICall, out var value))
 					{
-						var obj = (HTTPRequestHeadersReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(HTTPRequestHeadersReceived_t));
+						var obj = (Steamworks.HTTPRequestHeadersReceived_t)System.Runtime.InteropServices.Marshal.PtrToStructure(pvParam, typeof(Steamworks.HTTPRequestHeadersReceived_t));
 						value(obj, bFailed);
 						_callResultActions.Remove(hSteamAPICall);
 					}
@@ -740,7 +742,7 @@ namespace Steamworks
 			/// The rest of this type, including its size field, result dictionary and native entry
 			/// points, is declared in the other part of this partial class.
 			/// </summary>
-			private static System.Action<HTTPRequestDataReceived_t> _callbackAction;
+			private static System.Action<Steamworks.HTTPRequestDataReceived_t> _callbackAction;
 			private static System.IntPtr _vtablePtr;
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
@@ -750,7 +752,7 @@ namespace Steamworks
 
 			private static int CallbackCount => _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0;
 
-			public static void RegisterCallback(System.Action<HTTPRequestDataReceived_t> action)
+			public static void RegisterCallback(System.Action<Steamworks.HTTPRequestDataReceived_t> action)
 			{
 				// BuildCallbackData is declared in the other part of this partial class and must
 				// follow the same once-only rule.
@@ -763,7 +765,7 @@ namespace Steamworks
 				_callbackAction += action;
 			}
 
-			public static void UnregisterCallback(System.Action<HTTPRequestDataReceived_t> action)
+			public static void UnregisterCallback(System.Action<Steamworks.HTTPRequestDataReceived_t> action)
 			{
 				if (CallbackCount == 0)
 				{
@@ -781,7 +783,7 @@ namespace Steamworks
 				}
 			}
 
-			public static void RegisterCallResult(System.Action<HTTPRequestDataReceived_t, bool> action, SteamAPICall_t hApiCall)
+			public static void RegisterCallResult(System.Action<Steamworks.HTTPRequestDataReceived_t, bool> action, SteamAPICall_t hApiCall)
 			{
 				BuildCallbackData();
 				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using AOT;
 using IntPtr = System.IntPtr;
 using UInt64 = System.UInt64;
 
@@ -689,6 +690,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static GCHandle _callbackBasePtr;
 
+			private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.LobbyInvite_t));
+			private static readonly Dictionary<ulong, Action<Steamworks.LobbyInvite_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.LobbyInvite_t, bool>>();
+
 			private static CCallbackBaseVTable.RunCBDel _onRunCallbackDelegate;
 			private static CCallbackBaseVTable.RunCRDel _onRunCallResultDelegate;
 			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _onGetCallbackSizeBytesDelegate;
@@ -772,6 +776,32 @@ namespace Steamworks
 				{
 					CallbackDispatcher.ExceptionHandler(e);
 				}
+			}
+
+			[MonoPInvokeCallback]
+			private static void OnRunCallResult(IntPtr pvParam, bool bFailed, UInt64 hSteamAPICall)
+			{
+				// The SteamAPI_RunCallBacks does not properly clean up exceptions so we catch our own
+				try
+				{
+					Action<Steamworks.LobbyInvite_t, bool> callResultAction;
+					if (_callResultActions.TryGetValue(hSteamAPICall, out callResultAction))
+					{
+						var pvParamStruct = (Steamworks.LobbyInvite_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.LobbyInvite_t));
+						callResultAction(pvParamStruct, bFailed);
+						_callResultActions.Remove(hSteamAPICall);
+					}
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+
+			[MonoPInvokeCallback]
+			private static int OnGetCallbackSizeBytes()
+			{
+				return _size;
 			}
 		}
 	}

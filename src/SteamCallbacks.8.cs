@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using AOT;
 
 namespace Steamworks
 {
@@ -15,6 +16,149 @@ namespace Steamworks
 
 			// callresult action storage
 			private static readonly Dictionary<ulong, Action<Steamworks.MusicPlayerWantsPlayNext_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.MusicPlayerWantsPlayNext_t, bool>>();
+
+			// callback action storage
+			private static Action<Steamworks.MusicPlayerWantsPlayNext_t> _callbackAction;
+			
+			// vtable storage
+			private static System.IntPtr _vtablePtr;
+
+			// c callback base storage
+			private static CCallbackBase _callbackBase;
+			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+			
+			// amount of registered callbacks
+			private static int CallbackCount { get { return _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0; } }
+
+			/// <summary>
+			/// register a callback
+			/// </summary>
+			public static void RegisterCallback(Action<Steamworks.MusicPlayerWantsPlayNext_t> action)
+			{
+				BuildCallbackData();
+										
+				// register the callback if we don't have any already
+				if (CallbackCount == 0)
+				{
+					// Registers natively only when no managed handler exists yet.
+					NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 4108);
+				}
+				
+				_callbackAction += action;
+			}
+			
+			/// <summary>
+			/// unregister a callback <br />
+			/// calling this an extra time will throw an exception
+			/// </summary>
+			public static void UnregisterCallback(Action<Steamworks.MusicPlayerWantsPlayNext_t> action)
+			{
+				// throw if we have 0 subscribers
+				if (CallbackCount == 0)
+				{
+					throw new Exception("callback is already unregistered");
+				}
+				
+				_callbackAction -= action;
+								
+				// unregister the callback if we have no callbacks left
+				if (CallbackCount == 0)
+				{
+					// Throws if bit 0x01 is clear when the last handler leaves.
+					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					{
+						throw new Exception("callback is not registered");
+					}
+
+					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+				}
+			}
+
+
+			public static void RegisterCallResult(Action<Steamworks.MusicPlayerWantsPlayNext_t, bool> action, SteamAPICall_t hApiCall)
+			{
+				BuildCallbackData();
+
+				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				// Duplicate call handles throw here.
+				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+			}
+			
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+			{
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+				{
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+			
+			// utility function handling callback initialization
+			private static void BuildCallbackData()
+			{
+				// build callback data if we have not created it already
+				if (_vtablePtr == IntPtr.Zero)
+				{
+					if (CallbackCount > 0)
+					{
+						throw new Exception("trying to build callback while callbacks are registered");
+					}
+					
+					// create the function callback structs for our c++ proxy
+					_vtablePtr = SteamCallbackBase.BuildVTable
+					(
+						OnRunCallback,
+						OnRunCallResult,
+						OnGetCallbackSizeBytes
+					);
+					
+					// create the base callback class, setting the vtable and the callback id
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4108, out _callbackBase, out _callbackBasePtr);
+
+				}
+			}
+
+			[MonoPInvokeCallback]
+			private static void OnRunCallback(IntPtr pvParam) 
+			{
+				try
+				{   
+					Steamworks.MusicPlayerWantsPlayNext_t o = (Steamworks.MusicPlayerWantsPlayNext_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsPlayNext_t));
+
+					// Every handler in the chain receives the same copied struct.
+					_callbackAction(o);
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+			
+			[MonoPInvokeCallback]
+			private static void OnRunCallResult(IntPtr pvParam, [MarshalAs(UnmanagedType.I1)] bool bFailed, ulong hSteamAPICall)
+			{	
+				try 
+				{	
+					Action<Steamworks.MusicPlayerWantsPlayNext_t, bool> action;
+					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					{
+						Steamworks.MusicPlayerWantsPlayNext_t o = (Steamworks.MusicPlayerWantsPlayNext_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsPlayNext_t));
+					
+						action(o, bFailed);
+
+						_callResultActions.Remove((ulong)hSteamAPICall);
+					}
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+			
+			[MonoPInvokeCallback]
+			private static int OnGetCallbackSizeBytes()
+			{   
+				return _size;
+			}
 		}
 
 		
@@ -1060,6 +1204,146 @@ namespace Steamworks
 			/// above.
 			/// </summary>
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
+
+			
+			// size of the underlying type
+			private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.P2PSessionRequest_t));
+
+			// callresult action storage
+			private static readonly Dictionary<ulong, Action<Steamworks.P2PSessionRequest_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.P2PSessionRequest_t, bool>>();
+			
+			// amount of registered callbacks
+			private static int CallbackCount { get { return _callbackAction != null ? _callbackAction.GetInvocationList().Length : 0; } }
+
+			/// <summary>
+			/// register a callback
+			/// </summary>
+			public static void RegisterCallback(Action<Steamworks.P2PSessionRequest_t> action)
+			{
+				BuildCallbackData();
+										
+				// register the callback if we don't have any already
+				if (CallbackCount == 0)
+				{
+					// Registers natively only when no managed handler exists yet.
+					NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 1202);
+				}
+				
+				_callbackAction += action;
+			}
+			
+			/// <summary>
+			/// unregister a callback <br />
+			/// calling this an extra time will throw an exception
+			/// </summary>
+			public static void UnregisterCallback(Action<Steamworks.P2PSessionRequest_t> action)
+			{
+				// throw if we have 0 subscribers
+				if (CallbackCount == 0)
+				{
+					throw new Exception("callback is already unregistered");
+				}
+				
+				_callbackAction -= action;
+								
+				// unregister the callback if we have no callbacks left
+				if (CallbackCount == 0)
+				{
+					// Throws if bit 0x01 is clear when the last handler leaves.
+					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					{
+						throw new Exception("callback is not registered");
+					}
+
+					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+				}
+			}
+
+
+			public static void RegisterCallResult(Action<Steamworks.P2PSessionRequest_t, bool> action, SteamAPICall_t hApiCall)
+			{
+				BuildCallbackData();
+
+				NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				// Duplicate call handles throw here.
+				_callResultActions.Add(hApiCall.m_SteamAPICall, action);
+			}
+			
+			public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+			{
+				if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+				{
+					NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+				}
+			}
+			
+			// utility function handling callback initialization
+			private static void BuildCallbackData()
+			{
+				// build callback data if we have not created it already
+				if (_vtablePtr == IntPtr.Zero)
+				{
+					if (CallbackCount > 0)
+					{
+						throw new Exception("trying to build callback while callbacks are registered");
+					}
+					
+					// create the function callback structs for our c++ proxy
+					_vtablePtr = SteamCallbackBase.BuildVTable
+					(
+						OnRunCallback,
+						OnRunCallResult,
+						OnGetCallbackSizeBytes
+					);
+					
+					// create the base callback class, setting the vtable and the callback id
+					SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1202, out _callbackBase, out _callbackBasePtr);
+
+				}
+			}
+
+			[MonoPInvokeCallback]
+			private static void OnRunCallback(IntPtr pvParam) 
+			{
+				try
+				{   
+					Steamworks.P2PSessionRequest_t o = (Steamworks.P2PSessionRequest_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.P2PSessionRequest_t));
+
+					// Every handler in the chain receives the same copied struct.
+					_callbackAction(o);
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+			
+			[MonoPInvokeCallback]
+			private static void OnRunCallResult(IntPtr pvParam, [MarshalAs(UnmanagedType.I1)] bool bFailed, ulong hSteamAPICall)
+			{	
+				try 
+				{	
+					Action<Steamworks.P2PSessionRequest_t, bool> action;
+					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					{
+						Steamworks.P2PSessionRequest_t o = (Steamworks.P2PSessionRequest_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.P2PSessionRequest_t));
+					
+						action(o, bFailed);
+
+						_callResultActions.Remove((ulong)hSteamAPICall);
+					}
+				}
+				catch (Exception e)
+				{
+					CallbackDispatcher.ExceptionHandler(e);
+				}
+			}
+			
+			[MonoPInvokeCallback]
+			private static int OnGetCallbackSizeBytes()
+			{   
+				return _size;
+			}
 			
 			// vtable method pointer storage
 			private static CCallbackBaseVTable.RunCBDel _OnRunCallback;

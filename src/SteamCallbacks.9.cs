@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using AOT;
 
 
 namespace Steamworks {
@@ -10,6 +11,10 @@ namespace Steamworks {
         public static partial class RemoteStorageAppSyncStatusCheck_t {
             private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageAppSyncStatusCheck_t));
             private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageAppSyncStatusCheck_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageAppSyncStatusCheck_t, bool>>();
+            private static Action<Steamworks.RemoteStorageAppSyncStatusCheck_t> _callbackAction = null;
+            private static IntPtr _vtablePtr = IntPtr.Zero;
+            private static CCallbackBase _callbackBase;
+            private static GCHandle _callbackBasePtr;
 
             private static void BuildCallbackData()
             {
@@ -60,6 +65,53 @@ namespace Steamworks {
             private static int OnGetCallbackSizeBytes()
             {
                 return _size;
+            }
+
+            private static int CallbackCount
+            {
+                get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
+            }
+
+            /// <summary> register when RemoteStorageAppSyncStatusCheck_t occurs via priming the action, do not unregister inside the action. You can unregister outside the action. </summary>
+            public static void RegisterCallback(Action<Steamworks.RemoteStorageAppSyncStatusCheck_t> action)
+            {
+                BuildCallbackData();
+                if (CallbackCount == 0) {
+                    NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 1305);
+                }
+                _callbackAction += action;
+            }
+
+            /// <summary> the normal way to unregister. Do not unregister inside a callback. </summary>
+            public static void UnregisterCallback(Action<Steamworks.RemoteStorageAppSyncStatusCheck_t> action)
+            {
+                if (CallbackCount == 0) {
+                    throw new Exception("callback is already unregistered");
+                }
+                _callbackAction -= action;
+
+                if (CallbackCount == 0) {
+                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                        throw new Exception("callback is not registered");
+                    }
+                    NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+                }
+            }
+
+            /// <summary> register a call result. When the SteamAPICall_t is returned from a function you can set a callback function to be called when the data is returned.</summary>
+            public static void RegisterCallResult(Action<Steamworks.RemoteStorageAppSyncStatusCheck_t, bool> action, SteamAPICall_t hApiCall)
+            {
+                BuildCallbackData();
+                NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+
+            /// <summary> unregister a call result. If you know the SteamAPICall_t is returned but not yet filled it can be unregistered. </summary>
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall)) {
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+                }
             }
         }
 

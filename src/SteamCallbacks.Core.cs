@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using AOT;
 
 namespace Steamworks
 {
@@ -12,12 +13,12 @@ namespace Steamworks
 			/// This is the marshalled size of the result struct, computed once and reported to
 			/// native code by OnGetCallbackSizeBytes.
 			/// </summary>
-			private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageEnumerateUserSubscribedFilesResult_t));
+			private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t));
 			/// <summary>
 			/// Pending call results are keyed by the raw call handle. Each entry is removed once
 			/// its result has been delivered.
 			/// </summary>
-			private static readonly Dictionary<ulong, Action<RemoteStorageEnumerateUserSubscribedFilesResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageEnumerateUserSubscribedFilesResult_t, bool>>();
+			private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t, bool>>();
 
 			[MonoPInvokeCallback]
 			private static void OnRunCallback(IntPtr pvParam)
@@ -26,7 +27,7 @@ namespace Steamworks
 				// CallbackDispatcher.ExceptionHandler so nothing propagates into native code.
 				try
 				{
-					var result = (RemoteStorageEnumerateUserSubscribedFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageEnumerateUserSubscribedFilesResult_t));
+					var result = (Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t));
 					_callbackAction(result);
 				}
 				catch (Exception e)
@@ -40,12 +41,12 @@ namespace Steamworks
 			{
 				try
 				{
-					Action<RemoteStorageEnumerateUserSubscribedFilesResult_t, bool> action;
+					Action<Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t, bool> action;
 					// Only handles present in the map are marshalled and dispatched; any other
 					// handle is ignored.
 					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
-						var result = (RemoteStorageEnumerateUserSubscribedFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageEnumerateUserSubscribedFilesResult_t));
+						var result = (Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageEnumerateUserSubscribedFilesResult_t));
 						action(result, bFailed);
 						// Removal follows the handler, so a handler that throws leaves its entry
 						// in place.
@@ -71,10 +72,10 @@ namespace Steamworks
 		/// </summary>
 		public static class RemoteStorageUnsubscribePublishedFileResult_t
         {
-        	private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageUnsubscribePublishedFileResult_t));
-        	private static readonly Dictionary<ulong, Action<RemoteStorageUnsubscribePublishedFileResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageUnsubscribePublishedFileResult_t, bool>>();
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageUnsubscribePublishedFileResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t, bool>>();
         
-        	private static Action<RemoteStorageUnsubscribePublishedFileResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
@@ -91,7 +92,7 @@ namespace Steamworks
         	/// Native registration happens only when the first handler arrives. Later handlers only
         	/// join the multicast delegate, so one native registration serves all of them.
         	/// </summary>
-        	public static void RegisterCallback(Action<RemoteStorageUnsubscribePublishedFileResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t> action)
         	{
         		// This must run before AddrOfPinnedObject below, because the pinned handle is
         		// empty until it has been built.
@@ -111,7 +112,7 @@ namespace Steamworks
         	/// Throws when no handler is attached at all. Removing a delegate that was never added
         	/// leaves the count unchanged, so nothing is unregistered.
         	/// </summary>
-        	public static void UnregisterCallback(Action<RemoteStorageUnsubscribePublishedFileResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -146,7 +147,7 @@ namespace Steamworks
         	/// is already pending, Dictionary.Add throws ArgumentException after the native call
         	/// has already been made.
         	/// </summary>
-        	public static void RegisterCallResult(Action<RemoteStorageUnsubscribePublishedFileResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -195,7 +196,7 @@ namespace Steamworks
         	{
         		try
         		{
-        			var result = (RemoteStorageUnsubscribePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageUnsubscribePublishedFileResult_t));
+        			var result = (Steamworks.RemoteStorageUnsubscribePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageUnsubscribePublishedFileResult_t));
         			// This is reached only through the native registration, which exists only
         			// while at least one handler is attached.
         			_callbackAction(result);
@@ -211,10 +212,10 @@ namespace Steamworks
         	{
         		try
         		{
-        			Action<RemoteStorageUnsubscribePublishedFileResult_t, bool> action;
+        			Action<Steamworks.RemoteStorageUnsubscribePublishedFileResult_t, bool> action;
         			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
         			{
-        				var result = (RemoteStorageUnsubscribePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageUnsubscribePublishedFileResult_t));
+        				var result = (Steamworks.RemoteStorageUnsubscribePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageUnsubscribePublishedFileResult_t));
         				// The handler receives bFailed unchanged. The entry is removed only after
         				// the handler returns normally, so each handle fires its action at most
         				// once.
@@ -241,10 +242,10 @@ namespace Steamworks
         /// </summary>
         public static class RemoteStorageUpdatePublishedFileResult_t
         {
-        	private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageUpdatePublishedFileResult_t));
-        	private static readonly Dictionary<ulong, Action<RemoteStorageUpdatePublishedFileResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageUpdatePublishedFileResult_t, bool>>();
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageUpdatePublishedFileResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t, bool>>();
         
-        	private static Action<RemoteStorageUpdatePublishedFileResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
@@ -254,7 +255,7 @@ namespace Steamworks
         		get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
         	}
         
-        	public static void RegisterCallback(Action<RemoteStorageUpdatePublishedFileResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t> action)
         	{
         		BuildCallbackData();
         
@@ -268,7 +269,7 @@ namespace Steamworks
         		_callbackAction += action;
         	}
         
-        	public static void UnregisterCallback(Action<RemoteStorageUpdatePublishedFileResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -290,7 +291,7 @@ namespace Steamworks
         		}
         	}
         
-        	public static void RegisterCallResult(Action<RemoteStorageUpdatePublishedFileResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -327,7 +328,7 @@ namespace Steamworks
         	{
         		try
         		{
-        			var result = (RemoteStorageUpdatePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageUpdatePublishedFileResult_t));
+        			var result = (Steamworks.RemoteStorageUpdatePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageUpdatePublishedFileResult_t));
         			_callbackAction(result);
         		}
         		catch (Exception e)
@@ -341,10 +342,10 @@ namespace Steamworks
         	{
         		try
         		{
-        			Action<RemoteStorageUpdatePublishedFileResult_t, bool> action;
+        			Action<Steamworks.RemoteStorageUpdatePublishedFileResult_t, bool> action;
         			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
         			{
-        				var result = (RemoteStorageUpdatePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageUpdatePublishedFileResult_t));
+        				var result = (Steamworks.RemoteStorageUpdatePublishedFileResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageUpdatePublishedFileResult_t));
         				action(result, bFailed);
         				_callResultActions.Remove(hSteamAPICall);
         			}
@@ -367,10 +368,10 @@ namespace Steamworks
         /// </summary>
         public static class RemoteStorageDownloadUGCResult_t
         {
-        	private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageDownloadUGCResult_t));
-        	private static readonly Dictionary<ulong, Action<RemoteStorageDownloadUGCResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageDownloadUGCResult_t, bool>>();
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageDownloadUGCResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageDownloadUGCResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageDownloadUGCResult_t, bool>>();
         
-        	private static Action<RemoteStorageDownloadUGCResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageDownloadUGCResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
@@ -380,7 +381,7 @@ namespace Steamworks
         		get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
         	}
         
-        	public static void RegisterCallback(Action<RemoteStorageDownloadUGCResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageDownloadUGCResult_t> action)
         	{
         		BuildCallbackData();
         
@@ -394,7 +395,7 @@ namespace Steamworks
         		_callbackAction += action;
         	}
         
-        	public static void UnregisterCallback(Action<RemoteStorageDownloadUGCResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageDownloadUGCResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -414,7 +415,7 @@ namespace Steamworks
         		}
         	}
         
-        	public static void RegisterCallResult(Action<RemoteStorageDownloadUGCResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageDownloadUGCResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -451,7 +452,7 @@ namespace Steamworks
         	{
         		try
         		{
-        			var result = (RemoteStorageDownloadUGCResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageDownloadUGCResult_t));
+        			var result = (Steamworks.RemoteStorageDownloadUGCResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageDownloadUGCResult_t));
         			_callbackAction(result);
         		}
         		catch (Exception e)
@@ -465,10 +466,10 @@ namespace Steamworks
         	{
         		try
         		{
-        			Action<RemoteStorageDownloadUGCResult_t, bool> action;
+        			Action<Steamworks.RemoteStorageDownloadUGCResult_t, bool> action;
         			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
         			{
-        				var result = (RemoteStorageDownloadUGCResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageDownloadUGCResult_t));
+        				var result = (Steamworks.RemoteStorageDownloadUGCResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageDownloadUGCResult_t));
         				action(result, bFailed);
         				_callResultActions.Remove(hSteamAPICall);
         			}
@@ -491,10 +492,10 @@ namespace Steamworks
         /// </summary>
         public static class RemoteStorageGetPublishedFileDetailsResult_t
         {
-        	private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageGetPublishedFileDetailsResult_t));
-        	private static readonly Dictionary<ulong, Action<RemoteStorageGetPublishedFileDetailsResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageGetPublishedFileDetailsResult_t, bool>>();
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageGetPublishedFileDetailsResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t, bool>>();
         
-        	private static Action<RemoteStorageGetPublishedFileDetailsResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
@@ -504,7 +505,7 @@ namespace Steamworks
         		get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
         	}
         
-        	public static void RegisterCallback(Action<RemoteStorageGetPublishedFileDetailsResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t> action)
         	{
         		BuildCallbackData();
         
@@ -518,7 +519,7 @@ namespace Steamworks
         		_callbackAction += action;
         	}
         
-        	public static void UnregisterCallback(Action<RemoteStorageGetPublishedFileDetailsResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -538,7 +539,7 @@ namespace Steamworks
         		}
         	}
         
-        	public static void RegisterCallResult(Action<RemoteStorageGetPublishedFileDetailsResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -575,7 +576,7 @@ namespace Steamworks
         	{
         		try
         		{
-        			var result = (RemoteStorageGetPublishedFileDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageGetPublishedFileDetailsResult_t));
+        			var result = (Steamworks.RemoteStorageGetPublishedFileDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageGetPublishedFileDetailsResult_t));
         			_callbackAction(result);
         		}
         		catch (Exception e)
@@ -589,10 +590,10 @@ namespace Steamworks
         	{
         		try
         		{
-        			Action<RemoteStorageGetPublishedFileDetailsResult_t, bool> action;
+        			Action<Steamworks.RemoteStorageGetPublishedFileDetailsResult_t, bool> action;
         			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
         			{
-        				var result = (RemoteStorageGetPublishedFileDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageGetPublishedFileDetailsResult_t));
+        				var result = (Steamworks.RemoteStorageGetPublishedFileDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageGetPublishedFileDetailsResult_t));
         				action(result, bFailed);
         				_callResultActions.Remove(hSteamAPICall);
         			}
@@ -615,10 +616,10 @@ namespace Steamworks
         /// </summary>
         public static class RemoteStorageEnumerateWorkshopFilesResult_t
         {
-        	private static readonly int _size = Marshal.SizeOf(typeof(RemoteStorageEnumerateWorkshopFilesResult_t));
-        	private static readonly Dictionary<ulong, Action<RemoteStorageEnumerateWorkshopFilesResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<RemoteStorageEnumerateWorkshopFilesResult_t, bool>>();
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t, bool>>();
         
-        	private static Action<RemoteStorageEnumerateWorkshopFilesResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
@@ -628,7 +629,7 @@ namespace Steamworks
         		get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
         	}
         
-        	public static void RegisterCallback(Action<RemoteStorageEnumerateWorkshopFilesResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t> action)
         	{
         		BuildCallbackData();
         
@@ -642,7 +643,7 @@ namespace Steamworks
         		_callbackAction += action;
         	}
         
-        	public static void UnregisterCallback(Action<RemoteStorageEnumerateWorkshopFilesResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -662,7 +663,7 @@ namespace Steamworks
         		}
         	}
         
-        	public static void RegisterCallResult(Action<RemoteStorageEnumerateWorkshopFilesResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -699,7 +700,7 @@ namespace Steamworks
         	{
         		try
         		{
-        			var result = (RemoteStorageEnumerateWorkshopFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageEnumerateWorkshopFilesResult_t));
+        			var result = (Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t));
         			_callbackAction(result);
         		}
         		catch (Exception e)
@@ -713,10 +714,10 @@ namespace Steamworks
         	{
         		try
         		{
-        			Action<RemoteStorageEnumerateWorkshopFilesResult_t, bool> action;
+        			Action<Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t, bool> action;
         			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
         			{
-        				var result = (RemoteStorageEnumerateWorkshopFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(RemoteStorageEnumerateWorkshopFilesResult_t));
+        				var result = (Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageEnumerateWorkshopFilesResult_t));
         				action(result, bFailed);
         				_callResultActions.Remove(hSteamAPICall);
         			}
@@ -736,21 +737,20 @@ namespace Steamworks
         
         public static partial class RemoteStorageGetPublishedItemVoteDetailsResult_t
         {
-        	/// <summary>
-        	/// This type is partial. The members it uses, namely _callResultActions, OnRunCallback,
-        	/// OnRunCallResult and OnGetCallbackSizeBytes, are declared in its other part.
-        	/// </summary>
-        	private static Action<RemoteStorageGetPublishedItemVoteDetailsResult_t> _callbackAction;
+        	private static Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t> _callbackAction;
         	private static IntPtr _vtablePtr;
         	private static CCallbackBase _callbackBase;
         	private static GCHandle _callbackBasePtr;
+
+        	private static readonly int _size = Marshal.SizeOf(typeof(Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t));
+        	private static readonly Dictionary<ulong, Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t, bool>> _callResultActions = new Dictionary<ulong, Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t, bool>>();
         
         	private static int CallbackCount
         	{
         		get { return _callbackAction == null ? 0 : _callbackAction.GetInvocationList().Length; }
         	}
         
-        	public static void RegisterCallback(Action<RemoteStorageGetPublishedItemVoteDetailsResult_t> action)
+        	public static void RegisterCallback(Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t> action)
         	{
         		BuildCallbackData();
         
@@ -764,7 +764,7 @@ namespace Steamworks
         		_callbackAction += action;
         	}
         
-        	public static void UnregisterCallback(Action<RemoteStorageGetPublishedItemVoteDetailsResult_t> action)
+        	public static void UnregisterCallback(Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t> action)
         	{
         		if (CallbackCount == 0)
         		{
@@ -786,7 +786,7 @@ namespace Steamworks
         		}
         	}
         
-        	public static void RegisterCallResult(Action<RemoteStorageGetPublishedItemVoteDetailsResult_t, bool> action, SteamAPICall_t hApiCall)
+        	public static void RegisterCallResult(Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t, bool> action, SteamAPICall_t hApiCall)
         	{
         		BuildCallbackData();
         
@@ -817,6 +817,45 @@ namespace Steamworks
         			// The id 1320 must match RegisterCallback.
         			SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1320, out _callbackBase, out _callbackBasePtr);
         		}
+        	}
+        
+        	[MonoPInvokeCallback]
+        	private static void OnRunCallback(IntPtr pvParam)
+        	{
+        		try
+        		{
+        			var result = (Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t));
+        			_callbackAction(result);
+        		}
+        		catch (Exception e)
+        		{
+        			CallbackDispatcher.ExceptionHandler(e);
+        		}
+        	}
+        
+        	[MonoPInvokeCallback]
+        	private static void OnRunCallResult(IntPtr pvParam, bool bFailed, ulong hSteamAPICall)
+        	{
+        		try
+        		{
+        			Action<Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t, bool> action;
+        			if (_callResultActions.TryGetValue(hSteamAPICall, out action))
+        			{
+        				var result = (Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t) Marshal.PtrToStructure(pvParam, typeof(Steamworks.RemoteStorageGetPublishedItemVoteDetailsResult_t));
+        				action(result, bFailed);
+        				_callResultActions.Remove(hSteamAPICall);
+        			}
+        		}
+        		catch (Exception e)
+        		{
+        			CallbackDispatcher.ExceptionHandler(e);
+        		}
+        	}
+        
+        	[MonoPInvokeCallback]
+        	private static int OnGetCallbackSizeBytes()
+        	{
+        		return _size;
         	}
         }
 	}

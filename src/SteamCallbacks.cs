@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using AOT;
 
 // ReSharper disable InconsistentNaming
 
@@ -19,6 +20,117 @@ namespace Steamworks
             /// registered for.
             /// </summary>
             static readonly System.Collections.Generic.Dictionary<ulong, System.Action<global::Steamworks.ClanOfficerListResponse_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<global::Steamworks.ClanOfficerListResponse_t, bool>>();
+
+            static System.Action<global::Steamworks.ClanOfficerListResponse_t> _callbackAction;
+            static System.IntPtr _vtablePtr;
+            static CCallbackBase _callbackBase;
+            static GCHandle _callbackBasePtr;
+
+            static int CallbackCount => _callbackAction?.GetInvocationList().Length ?? 0;
+
+            /// <summary>
+            /// Only the first attached handler triggers a native registration.
+            /// </summary>
+            public static void RegisterCallback(System.Action<global::Steamworks.ClanOfficerListResponse_t> action)
+            {
+                BuildCallbackData();
+
+                if (CallbackCount == 0)
+                    NativeMethods.SteamAPI_RegisterCallback(_callbackBasePtr.AddrOfPinnedObject(), 335);
+
+                _callbackAction += action;
+            }
+
+            /// <summary>
+            /// The native unregister happens only when the last handler is removed.
+            /// </summary>
+            public static void UnregisterCallback(System.Action<global::Steamworks.ClanOfficerListResponse_t> action)
+            {
+                if (CallbackCount == 0)
+                    throw new Exception("callback is already unregistered");
+
+                _callbackAction -= action;
+
+                if (CallbackCount == 0)
+                {
+                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                        throw new Exception("callback is not registered");
+
+                    NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
+                }
+            }
+
+            /// <summary>
+            /// Registers natively first. A duplicate handle makes the Add below throw.
+            /// </summary>
+            public static void RegisterCallResult(System.Action<global::Steamworks.ClanOfficerListResponse_t, bool>
+                action, SteamAPICall_t hApiCall)
+            {
+                BuildCallbackData();
+
+                NativeMethods.SteamAPI_RegisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+
+                _callResultActions.Add(hApiCall.m_SteamAPICall, action);
+            }
+
+            public static void UnregisterCallResult(SteamAPICall_t hApiCall)
+            {
+                if (_callResultActions.Remove(hApiCall.m_SteamAPICall))
+                    NativeMethods.SteamAPI_UnregisterCallResult(_callbackBasePtr.AddrOfPinnedObject(), hApiCall.m_SteamAPICall);
+            }
+
+            /// <summary>
+            /// Builds the native object once, and throws if handlers are already attached.
+            /// </summary>
+            static void BuildCallbackData()
+            {
+                if (_vtablePtr == IntPtr.Zero)
+                {
+                    if (CallbackCount > 0)
+                        throw new Exception("trying to build callback while callbacks are registered");
+
+                    _vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
+
+                    SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 335, out _callbackBase, out _callbackBasePtr);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallback(IntPtr pvParam)
+            {
+                try
+                {
+                    var data = (global::Steamworks.ClanOfficerListResponse_t)Marshal.PtrToStructure(pvParam, typeof(global::Steamworks.ClanOfficerListResponse_t));
+
+                    _callbackAction.Invoke(data);
+                }
+                catch (Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static void OnRunCallResult(IntPtr pvParam, bool bFailed, ulong hSteamAPICall)
+            {
+                try
+                {
+                    if (_callResultActions.TryGetValue(hSteamAPICall, out var action))
+                    {
+                        var data = (global::Steamworks.ClanOfficerListResponse_t)Marshal.PtrToStructure(pvParam, typeof(global::Steamworks.ClanOfficerListResponse_t));
+
+                        action.Invoke(data, bFailed);
+                        _callResultActions.Remove(hSteamAPICall);
+                    }
+                }
+                catch (Exception e)
+                {
+                    CallbackDispatcher.ExceptionHandler(e);
+                }
+            }
+
+            [MonoPInvokeCallback]
+            private static int OnGetCallbackSizeBytes() => _size;
         }
 
         /// <summary>
