@@ -215,7 +215,7 @@ namespace Steamworks
                     // The vtable and the pinned callback object are built once per class and then
                     // reused for every later registration; a non-zero _vtablePtr is the only sign
                     // that the build has already run.
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id passed here must match the id given to SteamAPI_RegisterCallback in
                     // RegisterCallback, because both describe the same native registration.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1108, out _callbackBase, out _callbackBasePtr);
@@ -358,7 +358,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4501, out _callbackBase, out _callbackBasePtr);
                 }
@@ -467,7 +467,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4502, out _callbackBase, out _callbackBasePtr);
                 }
@@ -576,7 +576,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4503, out _callbackBase, out _callbackBasePtr);
                 }
@@ -685,7 +685,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4504, out _callbackBase, out _callbackBasePtr);
                 }
@@ -794,7 +794,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4505, out _callbackBase, out _callbackBasePtr);
                 }
@@ -903,7 +903,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(_runCallbackDel = OnRunCallback, _runCallResultDel = OnRunCallResult, _getCallbackSizeBytesDel = OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 4506, out _callbackBase, out _callbackBasePtr);
                 }
