@@ -12,12 +12,6 @@ namespace Steamworks
 	public class CCallbackBase
 	{
 		public const byte k_ECallbackFlagsRegistered = 0x01;
-		public const byte FlagRegistered = k_ECallbackFlagsRegistered;
-
-		public enum ECallbackFlags : byte
-		{
-			k_ECallbackFlagsRegistered = CCallbackBase.k_ECallbackFlagsRegistered,
-		}
 
 		public IntPtr m_vfptr;
 		public byte m_nCallbackFlags;

@@ -46,7 +46,7 @@ namespace Steamworks
 				// Native unregistration happens only once the last subscriber is removed, and it
 				// requires the registered flag on the callback base.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.FlagRegistered) != CCallbackBase.FlagRegistered) throw new Exception("callback is not registered");
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) throw new Exception("callback is not registered");
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
 				}
 			}

@@ -53,7 +53,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -202,7 +202,7 @@ namespace Steamworks
                 {
                     // Bit 1 of the flags is the registered marker on the native object.
                     // Unregistering without it set throws instead of calling native code.
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -338,7 +338,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -455,7 +455,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -569,7 +569,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -683,7 +683,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -797,7 +797,7 @@ namespace Steamworks
 
                 if (CallbackCount == 0)
                 {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
                         throw new Exception("callback is not registered");
 
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());

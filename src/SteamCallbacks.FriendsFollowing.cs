@@ -25,7 +25,7 @@ namespace Steamworks
 				{
 					// Bit 1 of m_nCallbackFlags is checked before the native unregister is
 					// requested; when it is clear, this throws instead.
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					// The pinned handle address is the same one given at registration, so the
@@ -192,7 +192,7 @@ namespace Steamworks
 				{
 					// Bit 1 of the flags must be set here, or this throws before any native
 					// unregister is attempted.
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -354,7 +354,7 @@ namespace Steamworks
 				// The native registration is released when the count reaches zero.
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -493,7 +493,7 @@ namespace Steamworks
 				// The native registration is released on the last removal.
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -631,7 +631,7 @@ namespace Steamworks
 				// The native registration is released on the last removal.
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -769,7 +769,7 @@ namespace Steamworks
 				// The native registration is released on the last removal.
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -906,7 +906,7 @@ namespace Steamworks
 				// The native registration is released when the last handler is removed.
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 						throw new System.Exception("callback is not registered");
 
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());

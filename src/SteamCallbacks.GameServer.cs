@@ -113,7 +113,7 @@ namespace Steamworks
                     // The native unregister runs only when the low bit of m_nCallbackFlags is set.
                     // If it is clear, this throws after the managed list has already been emptied,
                     // so the managed and native sides then disagree.
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -272,7 +272,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -383,7 +383,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -494,7 +494,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -605,7 +605,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -716,7 +716,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }
@@ -832,7 +832,7 @@ namespace Steamworks
                 _callbackAction -= action;
                 if (CallbackCount == 0)
                 {
-                    if (((_callbackBase.m_nCallbackFlags & 1) != 1))
+                    if (((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered))
                     {
                         throw new Exception("callback is not registered");
                     }

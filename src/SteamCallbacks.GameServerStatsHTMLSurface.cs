@@ -54,7 +54,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -164,7 +164,7 @@ namespace Steamworks
                     // Throws unless bit 0x01 of the flags on _callbackBase is set; in that case
                     // the native unregister call is skipped and the handler has already been
                     // removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -332,7 +332,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -441,7 +441,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -550,7 +550,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -659,7 +659,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -768,7 +768,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }
@@ -877,7 +877,7 @@ namespace Steamworks
                 if (CallbackCount == 0)
                 {
                     // Throws unless bit 0x01 is set, after the handler has already been removed.
-                    if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01) { throw new System.Exception("callback is not registered"); }
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) { throw new System.Exception("callback is not registered"); }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
                 }
             }

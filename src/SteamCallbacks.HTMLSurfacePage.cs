@@ -78,7 +78,7 @@ namespace Steamworks {
 				// Native unregistration happens only when going from one handler to zero, and only
 				// if the registered flag bit is set.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -164,7 +164,7 @@ namespace Steamworks {
 				if (CallbackCount == 0) {
 					// Bit 1 of m_nCallbackFlags is the registered flag on the native object. If it
 					// is clear, the code throws here rather than unregistering.
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -274,7 +274,7 @@ namespace Steamworks {
 				// Native unregistration happens only when going from one handler to zero, and only
 				// if the registered flag bit is set.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -362,7 +362,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// Only removing the last handler triggers native unregistration.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -448,7 +448,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// Only removing the last handler triggers native unregistration.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -534,7 +534,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// Only removing the last handler triggers native unregistration.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -620,7 +620,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// Only removing the last handler triggers native unregistration.
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());

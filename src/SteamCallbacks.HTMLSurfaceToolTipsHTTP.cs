@@ -58,7 +58,7 @@ namespace Steamworks
 					// Bit 1 of the native flags is checked before unregistering. If the managed
 					// count reaches zero while that bit is clear, this throws instead of passing
 					// an unregistered record to the native side.
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -211,7 +211,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -323,7 +323,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -436,7 +436,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -549,7 +549,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -662,7 +662,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}
@@ -775,7 +775,7 @@ namespace Steamworks
 				_callbackAction -= action;
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & 1u) != 1)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new System.Exception("callback is not registered");
 					}

@@ -114,7 +114,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -236,7 +236,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -358,7 +358,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -480,7 +480,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -602,7 +602,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -725,7 +725,7 @@ namespace Steamworks
 
 				if (CallbackCount == 0)
 				{
-					if ((_callbackBase.m_nCallbackFlags & (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered) != (byte)CCallbackBase.ECallbackFlags.k_ECallbackFlagsRegistered)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}

@@ -65,7 +65,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Throws if bit 0x01 is clear when the last handler leaves.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -243,7 +243,7 @@ namespace Steamworks
 					// Bit 0x01 of the callback flags is read as the sign that the native side
 					// holds this base. If it is clear, this throws before calling into native
 					// code.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -441,7 +441,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Throws if bit 0x01 of the flags is clear, before any native unregister.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -606,7 +606,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// The flag check guards the native unregister when the last handler leaves.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -770,7 +770,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Throws if bit 0x01 is clear when the last handler leaves.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -932,7 +932,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Unregistering natively requires bit 0x01 to be set; otherwise this throws.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -1093,7 +1093,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Bit 0x01 must be set before the native unregister, or this throws.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}
@@ -1250,7 +1250,7 @@ namespace Steamworks
 				if (CallbackCount == 0)
 				{
 					// Throws if bit 0x01 is clear when the last handler leaves.
-					if ((_callbackBase.m_nCallbackFlags & 0x01) != 0x01)
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 					{
 						throw new Exception("callback is not registered");
 					}

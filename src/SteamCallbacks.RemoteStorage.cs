@@ -91,7 +91,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -148,7 +148,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -254,7 +254,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -360,7 +360,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -466,7 +466,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -572,7 +572,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -676,7 +676,7 @@ namespace Steamworks {
                 _callbackAction -= action;
 
                 if (CallbackCount == 0) {
-                    if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+                    if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
                         throw new Exception("callback is not registered");
                     }
                     NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());

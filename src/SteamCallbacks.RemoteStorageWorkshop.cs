@@ -130,7 +130,7 @@ namespace Steamworks
         			// Before unregistering, the low bit of m_nCallbackFlags must be set on the
         			// pinned struct. Otherwise this throws with "callback is not registered", and
         			// the handlers have already been removed by then.
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}
@@ -282,7 +282,7 @@ namespace Steamworks
         		{
         			// This throws unless the low flag bit is set, and only after the last handler
         			// has been removed.
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}
@@ -406,7 +406,7 @@ namespace Steamworks
         
         		if (CallbackCount == 0)
         		{
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}
@@ -530,7 +530,7 @@ namespace Steamworks
         
         		if (CallbackCount == 0)
         		{
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}
@@ -654,7 +654,7 @@ namespace Steamworks
         
         		if (CallbackCount == 0)
         		{
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}
@@ -777,7 +777,7 @@ namespace Steamworks
         		{
         			// This throws unless the low flag bit is set, and only after the last handler
         			// has been removed.
-        			if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+        			if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
         			{
         				throw new Exception("callback is not registered");
         			}

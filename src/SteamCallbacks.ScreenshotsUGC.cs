@@ -94,7 +94,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -217,7 +217,7 @@ public static partial class SteamCallbacks
 				// Bit 1 of the flags is treated as the registered marker. If it is clear, native
 				// code does not hold this block, and unregistering would pass it an address it
 				// does not know.
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -394,7 +394,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -553,7 +553,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -709,7 +709,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -863,7 +863,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}
@@ -1017,7 +1017,7 @@ public static partial class SteamCallbacks
 			// When we go from 1 to 0 callbacks we need to tell Steam to stop calling callbacks
 			if (CallbackCount == 0)
 			{
-				if ((_callbackBase.m_nCallbackFlags & 1) != 1)
+				if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered)
 				{
 					throw new Exception("callback is not registered");
 				}

@@ -52,7 +52,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -195,7 +195,7 @@ namespace Steamworks {
 				if (CallbackCount == 0) {
 					// Bit 1 of the callback flags is checked before unregistering; if it is clear,
 					// this throws and the native unregister call is skipped.
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -341,7 +341,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -462,7 +462,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -582,7 +582,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -703,7 +703,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -822,7 +822,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 				// The native side is unregistered only when the last action has been removed.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());
@@ -947,7 +947,7 @@ namespace Steamworks {
 				// The native side is unregistered only when the last action has been removed, and
 				// only if bit 1 of the flags is set.
 				if (CallbackCount == 0) {
-					if((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new System.Exception("callback is not registered");
 					}
 					NativeMethods.SteamAPI_UnregisterCallback(_callbackBasePtr.AddrOfPinnedObject());

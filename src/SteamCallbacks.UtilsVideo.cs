@@ -45,7 +45,7 @@ namespace Steamworks {
 				if (CallbackCount == 0) {
 					// Bit 1 of m_nCallbackFlags is checked as the native side's "registered"
 					// marker; if it is clear, the native unregister is not attempted.
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -180,7 +180,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -277,7 +277,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -373,7 +373,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -469,7 +469,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -565,7 +565,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
@@ -660,7 +660,7 @@ namespace Steamworks {
 				_callbackAction -= action;
 
 				if (CallbackCount == 0) {
-					if ((_callbackBase.m_nCallbackFlags & 1) != 1) {
+					if ((_callbackBase.m_nCallbackFlags & CCallbackBase.k_ECallbackFlagsRegistered) != CCallbackBase.k_ECallbackFlagsRegistered) {
 						throw new Exception("callback is not registered");
 					}
 
