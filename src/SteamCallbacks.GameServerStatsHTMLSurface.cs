@@ -80,7 +80,7 @@ namespace Steamworks
                 if (_vtablePtr == System.IntPtr.Zero)
                 {
                     if (CallbackCount > 0) { throw new System.Exception("trying to build callback while callbacks are registered"); }
-                    _vtablePtr = SteamCallbackBase.BuildVTable((CCallbackBaseVTable.RunCBDel)OnRunCallback, (CCallbackBaseVTable.RunCRDel)OnRunCallResult, (CCallbackBaseVTable.GetCallbackSizeBytesDel)OnGetCallbackSizeBytes);
+                    _vtablePtr = SteamCallbackBase.BuildVTable(OnRunCallback, OnRunCallResult, OnGetCallbackSizeBytes);
                     // The id must equal the id used in RegisterCallback for this class.
                     SteamCallbackBase.BuildCCallbackBase(_vtablePtr, 1801, out _callbackBase, out _callbackBasePtr);
                 }

@@ -139,13 +139,13 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.MusicPlayerWantsPlayNext_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerWantsPlayNext_t o = (Steamworks.MusicPlayerWantsPlayNext_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsPlayNext_t));
 					
 						action(o, bFailed);
 
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -344,7 +344,7 @@ namespace Steamworks
 					Action<Steamworks.MusicPlayerWantsShuffled_t, bool> action;
 					// A result for a handle with no stored action, such as one already
 					// unregistered, is dropped without marshalling the payload.
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerWantsShuffled_t o = (Steamworks.MusicPlayerWantsShuffled_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsShuffled_t));
 					
@@ -355,7 +355,7 @@ namespace Steamworks
 
 						// The entry is removed only after the action returns, which makes each
 						// handle one-shot. If the action throws, this line is skipped.
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -516,14 +516,14 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.MusicPlayerWantsLooped_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerWantsLooped_t o = (Steamworks.MusicPlayerWantsLooped_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsLooped_t));
 					
 						action(o, bFailed);
 
 						// Runs only after the action returns, making the handle one-shot.
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -680,7 +680,7 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.MusicPlayerWantsVolume_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerWantsVolume_t o = (Steamworks.MusicPlayerWantsVolume_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsVolume_t));
 					
@@ -688,7 +688,7 @@ namespace Steamworks
 
 						// The entry is removed after delivery; if the action throws, the entry
 						// remains.
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -844,13 +844,13 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.MusicPlayerSelectsQueueEntry_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerSelectsQueueEntry_t o = (Steamworks.MusicPlayerSelectsQueueEntry_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerSelectsQueueEntry_t));
 					
 						action(o, bFailed);
 
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -1006,13 +1006,13 @@ namespace Steamworks
 				{	
 					Action<Steamworks.MusicPlayerSelectsPlaylistEntry_t, bool> action;
 					// Results for unknown handles are ignored.
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerSelectsPlaylistEntry_t o = (Steamworks.MusicPlayerSelectsPlaylistEntry_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerSelectsPlaylistEntry_t));
 					
 						action(o, bFailed);
 
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -1166,14 +1166,14 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.MusicPlayerWantsPlayingRepeatStatus_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.MusicPlayerWantsPlayingRepeatStatus_t o = (Steamworks.MusicPlayerWantsPlayingRepeatStatus_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.MusicPlayerWantsPlayingRepeatStatus_t));
 					
 						action(o, bFailed);
 
 						// The call-result entry is cleared only after a successful delivery.
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
@@ -1324,13 +1324,13 @@ namespace Steamworks
 				try 
 				{	
 					Action<Steamworks.P2PSessionRequest_t, bool> action;
-					if (_callResultActions.TryGetValue((ulong)hSteamAPICall, out action))
+					if (_callResultActions.TryGetValue(hSteamAPICall, out action))
 					{
 						Steamworks.P2PSessionRequest_t o = (Steamworks.P2PSessionRequest_t)Marshal.PtrToStructure(pvParam, typeof(Steamworks.P2PSessionRequest_t));
 					
 						action(o, bFailed);
 
-						_callResultActions.Remove((ulong)hSteamAPICall);
+						_callResultActions.Remove(hSteamAPICall);
 					}
 				}
 				catch (Exception e)
