@@ -245,9 +245,9 @@ namespace Steamworks
 			/// </summary>
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 			/// <summary>
 			/// Keys are the raw handle values from SteamAPICall_t.
@@ -391,9 +391,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsGetFollowerCount_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsGetFollowerCount_t, bool>>();
 
@@ -530,9 +530,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsIsFollowing_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsIsFollowing_t, bool>>();
 
@@ -668,9 +668,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsEnumerateFollowingList_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.FriendsEnumerateFollowingList_t, bool>>();
 
@@ -806,9 +806,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 			private static readonly System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.SetPersonaNameResponse_t, bool>> _callResultActions = new System.Collections.Generic.Dictionary<ulong, System.Action<Steamworks.SetPersonaNameResponse_t, bool>>();
 
@@ -942,9 +942,9 @@ namespace Steamworks
 			private static CCallbackBase _callbackBase;
 			private static System.Runtime.InteropServices.GCHandle _callbackBasePtr;
 
-			private static CCallbackBaseVTable.RunCBDel _run;
-			private static CCallbackBaseVTable.RunCRDel _runres;
-			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _size2;
+			private static CCallbackBaseVTable.RunCBDel _runCallbackDel;
+			private static CCallbackBaseVTable.RunCRDel _runCallResultDel;
+			private static CCallbackBaseVTable.GetCallbackSizeBytesDel _getCallbackSizeBytesDel;
 
 
 			// Build this callback type.
