@@ -5,8 +5,6 @@ using AOT;
 
 namespace Steamworks
 {
-	using System.Text;               // For StringBuilder
-
 	public static partial class SteamCallbacks
 	{
 		public static partial class BroadcastUploadStop_t
